@@ -24,6 +24,8 @@ public class MenuScript : MonoBehaviour {
 	public AudioClip soundMusic;
 	
 	public System.Collections.IEnumerator Start() {
+		StartCoroutine(FadeIn());
+		StartCoroutine(MoveLeft());
 		yield break;
 	}
 	

@@ -115,6 +115,22 @@ public class MenuGameScript : MonoBehaviour
     public int startSpeed;
     public int level;
     
+    public virtual void Start()
+    {
+        selectedVehicle = PlayerPrefs.GetInt("Vehicle");
+        barDisplay = 1;
+        carStartSpeed = 0;
+        hitObstacle = false;
+        
+        roadBlockGame = new GameObject[5];
+        for (blockNumberPointer = 0; blockNumberPointer < 5; blockNumberPointer++)
+        {
+            createNewBlock();
+            blockNumber++;
+        }
+        blockNumberPointer = 0;
+    }
+    
     public virtual void Update()
     {
         if (!showMenu)
@@ -172,7 +188,7 @@ public class MenuGameScript : MonoBehaviour
                 camPosition.z = camSpeed;
                 Camera.main.transform.position = camPosition;
                 
-                if (Camera.main.transform.position.x - Input.acceleration.x / 3 > -5 && Camera.main.transform.position.x - Input.acceleration.x / 3 < 5)
+                if (Camera.main.transform.position.x + Input.acceleration.x / 3 > -5 && Camera.main.transform.position.x + Input.acceleration.x / 3 < 5)
                 {
                     if (EngineAudioSource.pitch < 1)
                     {
@@ -254,6 +270,29 @@ public class MenuGameScript : MonoBehaviour
                 
                 showMenu = true;
                 showMenuGameOver = true;
+            }
+        }
+    }
+    
+    public virtual void OnGUI()
+    {
+        int marg = Screen.width / 30;
+        
+        GUI.DrawTexture(new Rect(marg, marg, Screen.width / 4, marg), progressBarEmpty);
+        GUI.DrawTexture(new Rect(marg, marg, Screen.width / 4 * barDisplay, marg), progressBarFull);
+        
+        if (showMenuGameOver)
+        {
+            GUI.DrawTexture(new Rect(Screen.width / 2 - Screen.height / 2, marg, Screen.height, Screen.height / 2), imageMenuTextGameOver);
+            
+            GUI.skin.button.normal.background = imageButtonIconPlay;
+            GUI.skin.button.hover.background = imageButtonIconPlay;
+            GUI.skin.button.active.background = imageButtonIconPlay;
+            
+            if (GUI.Button(new Rect(Screen.width / 2 - Screen.width / 10, Screen.height / 1.6f, Screen.width / 5, Screen.width / 5), ""))
+            {
+                audio.PlayOneShot(soundButton);
+                StartCoroutine(FadeOutSoundAndLoadLevel(1));
             }
         }
     }
