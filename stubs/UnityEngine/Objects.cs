@@ -114,7 +114,8 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    // Enumerates its children.
+    public class Transform : Component, IEnumerable
     {
         Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -162,6 +163,11 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
+
+        public IEnumerator GetEnumerator()
+        {
+            return children.GetEnumerator();
+        }
 
         public Transform GetChild(int index)
         {
