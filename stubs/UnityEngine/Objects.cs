@@ -33,8 +33,9 @@ namespace UnityEngine
         {
             foreach (GameObject found in Application.Objects())
             {
-                if (found.GetComponent<T>() != null)
-                    return found.GetComponent<T>();
+                T component = found.GetComponent<T>();
+                if (component != null)
+                    return component;
             }
             return null;
         }
