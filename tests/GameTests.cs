@@ -184,7 +184,7 @@ public class GameTests
     {
         Application.Load("MenuScene");
         GameObject car = new GameObject("Car");
-        car.AddComponent<Controller>();
+        Controller controller = car.AddComponent<Controller>();
         Input.acceleration = new Vector3(0.6f, 0, 0);
         Frames(30);
         float x = car.transform.position.x;
@@ -192,5 +192,14 @@ public class GameTests
         Input.acceleration = new Vector3(-0.6f, 0, 0);
         Frames(30);
         Assert.True(car.transform.position.x < x);
+
+        // Within the lane (-5 to 5) each frame also steps toward the tilt; past its edge only the tilt moves it.
+        float step = controller.speed * Time.deltaTime;
+        car.transform.position = Vector3.zero;
+        Frames(1);
+        Assert.Equal(-1.6f * step, car.transform.position.x, 4);
+        car.transform.position = new Vector3(-6, 0, 0);
+        Frames(1);
+        Assert.Equal(-6 - 0.6f * step, car.transform.position.x, 4);
     }
 }

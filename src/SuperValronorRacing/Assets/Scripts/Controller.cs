@@ -8,10 +8,12 @@ public class Controller : MonoBehaviour
     
     public Controller()
     {
-        speed = 400 * Time.deltaTime;
     }
     
-    public virtual void Start () {}
+    public virtual void Start ()
+    {
+        speed = 400 * Time.deltaTime;
+    }
     
     public virtual void OnCollisionEnter(Collision col) {}
     
@@ -27,7 +29,7 @@ public class Controller : MonoBehaviour
         dir *= Time.deltaTime;
 		transform.Translate (dir * speed);
 		
-		if (Time.deltaTime > 5)
+		if (Time.deltaTime < 5)
 		{
 		    if (transform.localPosition.x < 5)
 		    {
