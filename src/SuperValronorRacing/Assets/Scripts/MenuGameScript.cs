@@ -161,8 +161,6 @@ public class MenuGameScript : MonoBehaviour
             }
             totalTime += Time.deltaTime;
             
-            float camSpeed;
-            
             if (startRaceTimer > 0.5)
             {
                 startRaceTimer -= Time.deltaTime;
@@ -183,9 +181,8 @@ public class MenuGameScript : MonoBehaviour
                     carStartSpeed += 0.0015f;
                 }
                 
-                camSpeed = Camera.main.transform.position.z - carStartSpeed;
                 Vector3 camPosition = Camera.main.transform.position;
-                camPosition.z = camSpeed;
+                camPosition.z = Camera.main.transform.position.z - carStartSpeed;
                 Camera.main.transform.position = camPosition;
                 
                 if (Camera.main.transform.position.x + Input.acceleration.x / 3 > -5 && Camera.main.transform.position.x + Input.acceleration.x / 3 < 5)
@@ -306,53 +303,43 @@ public class MenuGameScript : MonoBehaviour
     {
         if (blockTypeNext == 0)
         {
-            GameObject block0 = (GameObject)GameObject.Instantiate(roadBlock0, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block0;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock0, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 1)
         {
-            GameObject block1 = (GameObject)GameObject.Instantiate(roadBlock1, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block1;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock1, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 2)
         {
-            GameObject block2 = (GameObject)GameObject.Instantiate(roadBlock2, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block2;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock2, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 3)
         {
-            GameObject block3 = (GameObject)GameObject.Instantiate(roadBlock3, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block3;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock3, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 4)
         {
-            GameObject block4 = (GameObject)GameObject.Instantiate(roadBlock4, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block4;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock4, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 5)
         {
-            GameObject block5 = (GameObject)GameObject.Instantiate(roadBlock5, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block5;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock5, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 6)
         {
-            GameObject block6 = (GameObject)GameObject.Instantiate(roadBlock6, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block6;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock6, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 7)
         {
-            GameObject block7 = (GameObject)GameObject.Instantiate(roadBlock7, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block7;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock7, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 8)
         {
-            GameObject block8 = (GameObject)GameObject.Instantiate(roadBlock8, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block8;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock8, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         else if (blockTypeNext == 9)
         {
-            GameObject block9 = (GameObject)GameObject.Instantiate(roadBlock9, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
-            roadBlockGame[blockNumberPointer] = block9;
+            roadBlockGame[blockNumberPointer] = (GameObject)GameObject.Instantiate(roadBlock9, new Vector3(0, 0, -blockNumber * 200), Quaternion.identity);
         }
         
         if (blockTypeNext == 0)
@@ -650,7 +637,7 @@ public class MenuGameScript : MonoBehaviour
     {
         for (int i = 9; i > 0; i--)
         {
-            audio.volume = (float)i * 0.1f;
+            audio.volume = i * 0.1f;
             yield return new WaitForSeconds(0.5f);
         }
         
