@@ -233,18 +233,18 @@ public class MenuGameScript : MonoBehaviour
                     
                     float tilt = 0.2f;
                     float speedTilt = 2f;
-                    float fakeTilt2 = Input.acceleration.x * tilt;
+                    float fakeTilt = Input.acceleration.x * tilt;
                     
-                    if (fakeTilt2 > 0.1f)
+                    if (fakeTilt > 0.1f)
                     {
-                        fakeTilt2 = 0.1f;
+                        fakeTilt = 0.1f;
                     }
-                    if (fakeTilt2 < -0.1f)
+                    if (fakeTilt < -0.1f)
                     {
-                        fakeTilt2 = -0.1f;
+                        fakeTilt = -0.1f;
                     }
                     
-                    localRotation.x = -fakeTilt2 * speedTilt;
+                    localRotation.x = -fakeTilt * speedTilt;
                     Camera.main.transform.GetChild(0).gameObject.transform.rotation = localRotation;
                 }
                 
