@@ -22,5 +22,4 @@ public class Colliding : MonoBehaviour
             controlScript.obstacleHit();
         }
     }
-    public virtual void Main () {}
 }

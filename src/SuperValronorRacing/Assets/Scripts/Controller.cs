@@ -6,10 +6,6 @@ public class Controller : MonoBehaviour
 {
     public float speed;
     
-    public Controller()
-    {
-    }
-    
     public virtual void Start ()
     {
         speed = 400 * Time.deltaTime;
@@ -43,6 +39,4 @@ public class Controller : MonoBehaviour
 		    }
 		}
     }
-    
-    public virtual void Main () {}
 }

@@ -643,5 +643,4 @@ public class MenuGameScript : MonoBehaviour
         
         Application.LoadLevel("GameplayScene");
     }
-    public virtual void Main () {}
 }
