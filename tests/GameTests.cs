@@ -1,4 +1,4 @@
-// The game's jobs, run through the example's scenes and the stand-in engine's frames.
+// What the game does, run through the example's scenes and the stand-in engine's frames.
 using System;
 using System.IO;
 using System.Linq;
